@@ -12,7 +12,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 
 namespace StickyGame
 {
@@ -42,7 +41,6 @@ namespace StickyGame
         // XNA specific object variables
         GraphicsDeviceManager graphics;
         ContentManager content;
-        TextureCreationParameters tcp;
         SpriteBatch mSpriteBatch;
         KeyboardState mKeyboardState;
         KeyboardState mOldKeyboardState;
@@ -102,7 +100,6 @@ namespace StickyGame
         {
             graphics = new GraphicsDeviceManager(this);
             content = new ContentManager(Services);  
-            tcp = TextureCreationParameters.Default;
 
             // Set the window title
             Window.Title = "Goo Defender";
@@ -121,8 +118,7 @@ namespace StickyGame
             graphics.PreferredBackBufferHeight = 600;
 
             graphics.IsFullScreen = false;
-            // This color key is only set on the parameters; tcp is never passed to a load here.
-            tcp.ColorKey = Color.Fuchsia;
+            graphics.ApplyChanges();
 
             IsMouseVisible = false;
             mText = "";
@@ -167,12 +163,8 @@ namespace StickyGame
         /// LoadGraphicsContent will be called once per game and is the place to load
         /// all of your content.
         /// </summary>
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
-            if (loadAllContent)
-            {
-            }
-
             // Load Fonts
             mFont = content.Load<SpriteFont>("./Fonts/StickyFont");
             mFontHeader = content.Load<SpriteFont>("./Fonts/HeaderFont");
@@ -185,12 +177,9 @@ namespace StickyGame
         /// UnloadGraphicsContent will be called once per game and is the place to unload
         /// all content.
         /// </summary>
-        protected override void UnloadGraphicsContent(bool unloadAllContent)
+        protected override void UnloadContent()
         {
-            if (unloadAllContent)
-            {
-                content.Unload();
-            }
+            content.Unload();
         }
         #endregion
 
@@ -234,6 +223,7 @@ namespace StickyGame
                     isMusicOn = true;
                     // Clearing the flag lets the check below start the music on this same update.
                     hasMusicStarted = false;
+                    mMusicCue = mAudio.mSoundBank.GetCue("StickyGameMusic");
                 }
             }
 
@@ -246,8 +236,8 @@ namespace StickyGame
 
             if (isMusicOn == true && hasMusicStarted == false)
             {
-                // A cue that has been stopped does not play again, so after one M toggle the music
-                // stays silent even when turned back on.
+                // A cue that has been stopped does not play again, so M takes a new one to turn the
+                // music back on.
                 if (!mMusicCue.IsStopped && !mMusicCue.IsStopping)
                     mMusicCue.Play();
 
@@ -289,17 +279,15 @@ namespace StickyGame
 
                 if (mLevelReset)
                 {
-                    // Milliseconds since start, built from Minutes, Seconds and Milliseconds;
-                    // Hours are dropped, so after 60 minutes the value jumps back and the elapsed
-                    // checks stall.
-                    mSpawnInterval = (gameTime.TotalGameTime.Minutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds);
-                    mLevelCounter = (gameTime.TotalGameTime.Minutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds);
+                    // Milliseconds since start, built from whole minutes, Seconds and Milliseconds.
+                    mSpawnInterval = ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds);
+                    mLevelCounter = ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds);
                     mLevelReset = false;
                 }
 
                 // Each level lasts LEVEL_TIMER ms; setting mLevelReset restarts both timers from
                 // now on the next update.
-                if (((gameTime.TotalGameTime.Minutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds)) - mLevelCounter >= LEVEL_TIMER)
+                if ((((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds)) - mLevelCounter >= LEVEL_TIMER)
                 {
                     // Next level
                     mLevel++;
@@ -349,7 +337,7 @@ namespace StickyGame
                 mProjectile.Update();
 
                 // Check to see if a new invader needs to spawn and update all of the invaders
-                long counter = (gameTime.TotalGameTime.Milliseconds + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Minutes * 60 * 1000)) - mSpawnInterval;
+                long counter = (gameTime.TotalGameTime.Milliseconds + (gameTime.TotalGameTime.Seconds * 1000) + ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000)) - mSpawnInterval;
                 if (counter >= SPAWN_INTERVAL - (LEVEL_SPAWN_MODIFIER * mLevel))
                 {
                     // Spawns at the right edge at a random height that keeps the whole 48-pixel
@@ -363,7 +351,7 @@ namespace StickyGame
                     }
                     // The spawn timer restarts from now, so spawns come one interval apart
                     // whatever the frame timing.
-                    mSpawnInterval = (gameTime.TotalGameTime.Milliseconds + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Minutes * 60 * 1000));
+                    mSpawnInterval = (gameTime.TotalGameTime.Milliseconds + (gameTime.TotalGameTime.Seconds * 1000) + ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000));
                 }
 
                 foreach (Invader invader in mInvader)
@@ -498,7 +486,7 @@ namespace StickyGame
 
             // Draw order sets layering: background, then game objects, then overlays, then HUD
             // text and the cursor on top.
-            mSpriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            mSpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             // Draw Background
             mSpriteBatch.Draw(mBackground, new Rectangle(0, 0, Window.ClientBounds.Width, Window.ClientBounds.Height), Color.White);
