@@ -453,6 +453,8 @@ namespace StickyGame
             }
 
             mProjectile.Properties.Visible = false;
+            mProjectile.FiringMode = true;
+            mCursor.ChangeFiringMode(mProjectile.FiringMode);
 
             foreach (StickyGoo goo in mGoo)
             {

@@ -106,6 +106,7 @@ namespace StickyGame
 			Properties.Visible = true;
 			Properties.fVX = SPEED;
 			Properties.fVY = 0;
+			mLife = MAX_LIFE;
 		}
 		#endregion
 

@@ -75,7 +75,6 @@ namespace StickyGame.Tests
             Set("isGameStarting", false);
             Set("isGameOver", true);
             Press("space", ms);
-            Get<Projectile>("mProjectile").FiringMode = true;
         }
 
         public static Invader SpawnInvader(double roundStart)

@@ -94,6 +94,8 @@ namespace StickyGame.Tests
             // 3300 - 100 x level milliseconds
             NewRound(1000);
             Set("mLevel", 5);
+            // A pooled invader whose Life ran out comes back whole.
+            Get<Invader[]>("mInvader")[0].Life = 0;
             Update(1000 + 2799);
             Assert.Equal(0, Get<int>("mNumOfInvaders"));
             Update(1000 + 2800);
