@@ -65,13 +65,13 @@ namespace StickyGame
 
         private Invader[] mInvader = new Invader[MAX_INVADERS];
         private int mInvaderCounter = 0;
-        private long mSpawnInterval = 0;
+        private long mLastSpawnTime = 0;
 
         private Splat[] mSplat = new Splat[MAX_SPLATS];
         private int mSplatCounter = 0;
 
         private Boolean mLevelReset = true;
-        private int mLevelCounter = 0;
+        private int mLevelStartTime = 0;
         private int mLevel = 1;
 
         private int mEmbassyHealth = 100;
@@ -280,14 +280,14 @@ namespace StickyGame
                 if (mLevelReset)
                 {
                     // Milliseconds since start, built from whole minutes, Seconds and Milliseconds.
-                    mSpawnInterval = ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds);
-                    mLevelCounter = ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds);
+                    mLastSpawnTime = ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds);
+                    mLevelStartTime = ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds);
                     mLevelReset = false;
                 }
 
                 // Each level lasts LEVEL_TIMER ms; setting mLevelReset restarts both timers from
                 // now on the next update.
-                if ((((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds)) - mLevelCounter >= LEVEL_TIMER)
+                if ((((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000) + (gameTime.TotalGameTime.Seconds * 1000) + (gameTime.TotalGameTime.Milliseconds)) - mLevelStartTime >= LEVEL_TIMER)
                 {
                     // Next level
                     mLevel++;
@@ -337,7 +337,7 @@ namespace StickyGame
                 mProjectile.Update();
 
                 // Check to see if a new invader needs to spawn and update all of the invaders
-                long counter = (gameTime.TotalGameTime.Milliseconds + (gameTime.TotalGameTime.Seconds * 1000) + ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000)) - mSpawnInterval;
+                long counter = (gameTime.TotalGameTime.Milliseconds + (gameTime.TotalGameTime.Seconds * 1000) + ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000)) - mLastSpawnTime;
                 if (counter >= SPAWN_INTERVAL - (LEVEL_SPAWN_MODIFIER * mLevel))
                 {
                     // Spawns at the right edge at a random height that keeps the whole 48-pixel
@@ -351,7 +351,7 @@ namespace StickyGame
                     }
                     // The spawn timer restarts from now, so spawns come one interval apart
                     // whatever the frame timing.
-                    mSpawnInterval = (gameTime.TotalGameTime.Milliseconds + (gameTime.TotalGameTime.Seconds * 1000) + ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000));
+                    mLastSpawnTime = (gameTime.TotalGameTime.Milliseconds + (gameTime.TotalGameTime.Seconds * 1000) + ((int)gameTime.TotalGameTime.TotalMinutes * 60 * 1000));
                 }
 
                 foreach (Invader invader in mInvader)
