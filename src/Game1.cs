@@ -160,7 +160,7 @@ namespace StickyGame
 
         #region LoadContent Method
         /// <summary>
-        /// LoadGraphicsContent will be called once per game and is the place to load
+        /// LoadContent will be called once per game and is the place to load
         /// all of your content.
         /// </summary>
         protected override void LoadContent()
@@ -174,7 +174,7 @@ namespace StickyGame
 
         #region UnloadContent Method
         /// <summary>
-        /// UnloadGraphicsContent will be called once per game and is the place to unload
+        /// UnloadContent will be called once per game and is the place to unload
         /// all content.
         /// </summary>
         protected override void UnloadContent()
@@ -518,13 +518,13 @@ namespace StickyGame
             if (isGameStarting)
             {
                 // Menu screens are drawn over the live scene, which still renders underneath.
-                mSpriteBatch.Draw(mBackgroundMenu, new Vector2(0, 0), new Color(255, 255, 255));
+                mSpriteBatch.Draw(mBackgroundMenu, Vector2.Zero, Color.White);
                 mSpriteBatch.DrawString(mFontTitle, mGameTitle, new Vector2(280, 0), Color.DarkBlue);
-                mSpriteBatch.Draw(mInstructions, new Vector2(0, 0), new Color(255, 255, 255));
+                mSpriteBatch.Draw(mInstructions, Vector2.Zero, Color.White);
             }
             if (isGameOver)
             {
-                mSpriteBatch.Draw(mBackgroundMenu, new Vector2(0, 0), new Color(255, 255, 255));
+                mSpriteBatch.Draw(mBackgroundMenu, Vector2.Zero, Color.White);
                 mSpriteBatch.DrawString(mFontHeader, mGameOverText, new Vector2(185, 125), Color.DarkBlue);
                 mSpriteBatch.DrawString(mFont, mGameOverStats, new Vector2(220, 260), Color.Black);
             }

@@ -81,8 +81,7 @@ namespace StickyGame
 			float distanceX = sprite2.X - sprite1.X;
 			float distanceY = sprite2.Y - sprite1.Y;
 			// Atan2 of (0,0) returns 0, so a target right on the turret centre gives angle 0.
-			float result = (float)Math.Atan2(distanceY, distanceX);
-			return result;
+			return (float)Math.Atan2(distanceY, distanceX);
 		}
 		#endregion
 	}
