@@ -410,7 +410,7 @@ namespace StickyGame
                 }
                 // Score grows with invaders spawned times level times 100, minus 10 per goo shot,
                 // so it can go negative.
-                mScore = (mNumOfInvaders * mLevel * LEVEL_SPAWN_MODIFIER) - (mNumOfGoos * 10);
+                mScore = (mNumOfInvaders * mLevel * 100) - (mNumOfGoos * 10);
                 mText = "Level " + mLevel + "      Embassy Health: " + mEmbassyHealth +
                         "      Score: " + mScore;
             }
