@@ -9,7 +9,7 @@ using static StickyGame.Tests.GameDriver;
 
 namespace StickyGame.Tests
 {
-    /// <summary>One test a job (J1-J14), through Game1 as Program runs it, with the rules each job rests on.</summary>
+    /// <summary>One test for each thing a player does, through Game1 as Program runs it, with the rules those rest on.</summary>
     public class GameTests
     {
         [Fact]
